@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RemoveOnInvisible : MonoBehaviour {
+
+	void OnBecameInvisible () {
+		Destroy(gameObject);
+	}
+}
