@@ -70,17 +70,13 @@ public static class Host {
 		return new object[] { go }.Concat(go.GetComponents<Component>());
 	}
 
-	/// <summary>A button click or an engine message: the method on each script of the object that has it.</summary>
+	/// <summary>A button click or an engine message to the object's scripts, or a call of the GameObject's own (SetActive).</summary>
 	static void Call (GameObject go, string method, string[] args) {
-		bool found = false;
-		foreach(var target in Targets(go)) {
-			var m = target.GetType().GetMethods(members).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-			if(m != null) {
-				m.Invoke(target, m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray());
-				found = true;
-			}
-		}
-		if(!found) throw new Exception("no method " + method + " with " + args.Length + " arguments on " + go.name);
+		var m = Targets(go).Where(t => t is GameObject || t is MonoBehaviour).Select(t => t.GetType().GetMethods(members).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length))
+			.FirstOrDefault(x => x != null) ?? throw new Exception("no method " + method + " with " + args.Length + " arguments on " + go.name);
+		var values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+		if(m.DeclaringType == typeof(GameObject)) m.Invoke(go, values);
+		else go.SendMessage(method, values);
 	}
 
 	/// <summary>An Inspector edit of a field or property of the object or its components.</summary>

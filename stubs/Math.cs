@@ -8,7 +8,6 @@ namespace UnityEngine {
 		public static Vector2 zero => new Vector2(0, 0);
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
 		public override string ToString() => FormattableString.Invariant($"({x:0.###}, {y:0.###})");
 	}
 
@@ -31,7 +30,6 @@ namespace UnityEngine {
 
 	public struct Quaternion {
 		Vector3 e;
-		public static Quaternion identity => new Quaternion();
 		public static Quaternion Euler(Vector3 e) => new Quaternion { e = new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z)) };
 		public Vector3 eulerAngles => e;
 		static float Wrap(float a) => (a % 360 + 360) % 360;

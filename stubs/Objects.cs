@@ -121,6 +121,11 @@ namespace UnityEngine {
 			return c;
 		}
 
+		/// <summary>Calls the method on each script of the object that has it, as the engine delivers UI clicks and messages.</summary>
+		public void SendMessage(string methodName, params object[] args) {
+			foreach (var b in GetComponents<MonoBehaviour>()) Engine.Send(b, methodName, args);
+		}
+
 		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
@@ -167,7 +172,7 @@ namespace UnityEngine {
 
 	public class Transform : Component, IEnumerable {
 		public Vector3 position;
-		public Quaternion rotation = Quaternion.identity;
+		public Quaternion rotation;
 		public Vector3 localScale = Vector3.one;
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
