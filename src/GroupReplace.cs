@@ -26,11 +26,12 @@ public class GroupReplace : MonoBehaviour {
 			
 			foreach(GameObject childObject in replaceObjectBase) {
 				// Each base is turned by +90 on x plus a random y so the spawned prefab copies
-				// that rotation. The same offsets are then subtracted from the base.
+				// that rotation. The base then gets its own rotation back.
+				Quaternion baseRotation = childObject.transform.rotation;
 				float randomRotation = Random.Range(0f, 360f);
 				childObject.transform.eulerAngles = new Vector3(childObject.transform.eulerAngles.x + 90f, childObject.transform.eulerAngles.y + randomRotation, childObject.transform.eulerAngles.z);
 				Instantiate(replacePrefabNew, childObject.transform.position, childObject.transform.rotation);
-				childObject.transform.eulerAngles = new Vector3(childObject.transform.eulerAngles.x - 90f, childObject.transform.eulerAngles.y - randomRotation, childObject.transform.eulerAngles.z);
+				childObject.transform.rotation = baseRotation;
 			}
 
 			replaceAll = false;

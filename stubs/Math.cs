@@ -62,6 +62,7 @@ namespace UnityEngine {
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = 1 / Deg2Rad;
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Max(float a, float b) => Math.Max(a, b);
+		public static float Min(float a, float b) => Math.Min(a, b);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 	}

@@ -115,9 +115,12 @@ public partial class JobTests {
 	[Fact]
 	public void ZoomMap () {
 		Load("Rich_Area");
+		var rect = Get<RectTransform>("MapPanel");
 		Do("MapPanel Zoom 0");
-		Assert.Equal(1f + 0.25f * 2f / 60f, Get<RectTransform>("MapPanel").localScale.x, 4);
+		Assert.Equal(1f, rect.localScale.x);
 		Do("MapPanel Zoom 1", "MapPanel Zoom 1");
-		Assert.True(Get<RectTransform>("MapPanel").localScale.x < 1f);
+		Assert.True(rect.localScale.x < 1f);
+		Do(Enumerable.Repeat("MapPanel Zoom 1", 600).ToArray());
+		Assert.InRange(rect.localScale.x, 0.25f, 0.26f);
 	}
 }
