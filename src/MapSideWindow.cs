@@ -17,10 +17,10 @@ public class MapSideWindow : MonoBehaviour {
 		if (Input.touchCount == 1)
 		{
 			myTouch = Input.GetTouch(0);
-			// relitiveX is the previous touch x, so this adds the frame's deltaPosition.x to
+			// previousX is the previous touch x, so this adds the frame's deltaPosition.x to
 			// current, within min..max.
-			float relitiveX = myTouch.position.x - myTouch.deltaPosition.x;
-			current = Mathf.Clamp (current - (relitiveX - myTouch.position.x), min, max);
+			float previousX = myTouch.position.x - myTouch.deltaPosition.x;
+			current = Mathf.Clamp (current - (previousX - myTouch.position.x), min, max);
 			myParent.anchoredPosition = new Vector2(Mathf.Clamp(current, min, max), 0f);
 		}
 	}
@@ -32,11 +32,9 @@ public class MapSideWindow : MonoBehaviour {
 	
 	public void endDrag(){
 		end = current;
-		float temp = end-start;
 		// The ×999 makes any drag snap to an end: a drag right of 1 lands at max, and no drag
 		// gives 0 clamped to min..max.
-		temp*=999f;
-		myParent.anchoredPosition = new Vector2(Mathf.Clamp(temp, min, max), 0f);
+		myParent.anchoredPosition = new Vector2(Mathf.Clamp((end-start)*999f, min, max), 0f);
 	}
 
     public void AutoOpen(){
