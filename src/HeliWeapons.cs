@@ -67,12 +67,12 @@ public class HeliWeapons : MonoBehaviour
               rocketSpawn[weaponCurrent].GetComponent<Projectile>().afterBurner.SetActive(true);
             }
             StartCoroutine(rocketSpawn[weaponCurrent].GetComponent<Projectile>().DestroyAfterSeconds());
-            AddForceToProjectile(rocketSpawn[weaponCurrent].gameObject);
+            AddForceToProjectile(rocketSpawn[weaponCurrent]);
 
     		tankFire.Play();
             // Refills the fired slot with a fresh rocket parented to the spawn point, so it rides
             // along until its turn.
-            rocketSpawn[weaponCurrent] = Instantiate (rocketPrefab, spawnPos[weaponCurrent].position, spawnPos[weaponCurrent].rotation) as GameObject;
+            rocketSpawn[weaponCurrent] = Instantiate (rocketPrefab, spawnPos[weaponCurrent].position, spawnPos[weaponCurrent].rotation);
             rocketSpawn[weaponCurrent].transform.SetParent(spawnPos[weaponCurrent]);
             rocketFlash[weaponCurrent].Play();
             // Round-robin: with two spawn points the slots go 0, 1, 0, 1.

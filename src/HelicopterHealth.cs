@@ -62,18 +62,18 @@ public GameObject parent;
         if(health<=0 && !hasExploded){
             PlayerManager.instance.ReloadScene();
             health=0f;
-            GameObject explosion = Instantiate(ExplosionSoundPrefab, transform.position, transform.rotation) as GameObject;
+            GameObject explosion = Instantiate(ExplosionSoundPrefab, transform.position, transform.rotation);
             SoundManager.instance.PlayCarExplosionSound(explosion.GetComponent<AudioSource>());
             alive=false;
             smokeFX.Stop();
 
              // burnedBody is a template. A copy takes its pose, detaches, and is thrown upward
              // with random spin, mostly around y.
-             GameObject burn = Instantiate(burnedBody) as GameObject;
+             GameObject burn = Instantiate(burnedBody);
              burn.transform.position=burnedBody.transform.position;
              burn.transform.rotation=burnedBody.transform.rotation;
              burn.transform.parent=null;
-             burn.gameObject.SetActive(true);
+             burn.SetActive(true);
              burn.GetComponent<Rigidbody>().velocity = new Vector3(0,explodeVelocity,0);
              burn.GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(-explodeAngularVelocity,explodeAngularVelocity),3*Random.Range(-explodeAngularVelocity,explodeAngularVelocity),Random.Range(-explodeAngularVelocity,explodeAngularVelocity));
              burn.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 10000, ForceMode.Impulse);

@@ -91,7 +91,6 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parentTransform is Transform p ? p.gameObject.activeInHierarchy : !asset);
 
